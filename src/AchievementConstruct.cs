@@ -334,6 +334,7 @@ public class AchievementConstruct : MonoBehaviour
         if (tier.Equals(tier1)) currentInfo.t1more = false;
         if (tier.Equals(tier2)) currentInfo.t2more = false;
         if (tier.Equals(tier3)) currentInfo.t3more = false;
+        PlayFabStats.instance.SetUserAchievementData();
         
         AudioManager.instance.PlayOneShotUiMixer(AudioManager.instance.audioFiles.addRewardForAchievement);
 
