@@ -103,7 +103,7 @@ public class AchievementConstruct : MonoBehaviour
         // Tier 1
         if (currentInfo.currentPoints > currentInfo.t1Pts)
         {
-            tier1.totalPts.text = currentInfo.t1Pts + "/" + currentInfo.t1Pts.ToString();
+            tier1.totalPts.text = currentInfo.t1Pts + "/" + currentInfo.t1Pts;
             tier1.progress.fillAmount = 1;
         }
         else
@@ -321,8 +321,7 @@ public class AchievementConstruct : MonoBehaviour
     /// </summary>
     private void SetClaimMore(AchievementTierPanel tier, int coins, int souls)
     {
-        Action act = () => { AddPrize(tier, coins, souls, true); };
-        AdsModel.Instance.ShowVideoForReward(act);
+        AdsModel.Instance.ShowVideoForReward(() => { AddPrize(tier, coins, souls, true); });
     }
 
     /// <summary>
