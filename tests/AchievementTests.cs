@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The jobs through the example's scene; Hunter counts EnemiesKilled to 10, 50 and 200, prize 100/1.
+/// Tests through the example's scene; Hunter counts EnemiesKilled to 10, 50 and 200, prize 100/1.
 /// </summary>
 public class AchievementTests
 {
