@@ -1,4 +1,3 @@
-using System;
 using AssemblyCSharp;
 using UnityEngine;
 using UnityEngine.UI;
